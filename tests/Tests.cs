@@ -13,10 +13,15 @@ using Xunit;
 
 namespace tests
 {
-    public class Tests
+    public class Tests : IDisposable
     {
         // テストごとの図面フォルダ
         readonly string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+
+        public void Dispose()
+        {
+            Directory.Delete(dir, true);
+        }
 
         string Drawing(string name, string layers)
         {
