@@ -45,11 +45,11 @@ namespace ATversiondown
                 if (createdNew == false)
                 {
                     //他のプロセスを取得する
-                    Process currentPorec = Process.GetCurrentProcess();
-                    Process[] ps = Process.GetProcessesByName(currentPorec.ProcessName);
+                    Process currentProcess = Process.GetCurrentProcess();
+                    Process[] ps = Process.GetProcessesByName(currentProcess.ProcessName);
 
                     //プロセスを捜査してウィンドウが前面に出す
-                    ps.Where(p => p.Id != currentPorec.Id)
+                    ps.Where(p => p.Id != currentProcess.Id)
                         .ToList()
                         .ForEach(p => Interaction.AppActivate(p.Id));
 
