@@ -30,7 +30,7 @@ namespace ATversiondown
                 string filenameNoExt = System.IO.Path.GetFileNameWithoutExtension(path);
 
                 // あらかじめ実行中のCADシステムの状態情報を取得しておく
-                SxInf inf = SxSys.getInf();
+                SxSys.getInf();
 
                 //ファイル情報の作成
                 SxFileModel fmdl = new SxFileModel(dirname, filename);
